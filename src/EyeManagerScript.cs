@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class EyeManagerScript : EnemyManager
+{
+    private int health;
+
+    private void Start()
+    {
+        health = 1;  // 1 hp
+    }
+    public override void Hit()
+    {
+        --health; 
+        // Checks == 0, so extra hits in one frame never score twice.
+        if(health == 0)  //if hp 0 call death method with 1 point
+        {
+            Death(1);
+        }
+    }
+}
