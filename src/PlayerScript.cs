@@ -58,10 +58,9 @@ public class PlayerScript : MonoBehaviour
     public static void PlayerDeath()
     {
         float waitTime = 4;
-        int currentScore = PlayerPrefs.GetInt("CurrentScore", 0);  //callback to score thats saved earlier in levelmanager
         TextMeshProUGUI scorePoints;
         scorePoints = GameObject.Find("ScorePointsText").GetComponent<TextMeshProUGUI>();
-        PlayerPrefs.SetInt("CurrentScore", int.Parse(scorePoints.text) + currentScore);  //add new score with old to same PlayerPrefs variable
+        PlayerPrefs.SetInt("CurrentScore", int.Parse(scorePoints.text));  //the text already holds the score carried from earlier levels
         while (waitTime > 0)
         {
             waitTime -= Time.deltaTime;  //wait few seconds to let sound effect play through before changing scene

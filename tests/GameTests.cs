@@ -376,6 +376,20 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void DyingOnALaterLevelSavesTheScoreShownOnce()
+    {
+        PlayerPrefs.SetInt("CurrentScore", 10);
+        Level(2, spawners: false);
+        Put(0, 8, 8).GetComponent<EnemyManager>().Hit();
+        Put(0, 8, 8).GetComponent<EnemyManager>().Hit();
+        Assert.Equal("12", Text("ScorePointsText"));
+        PlayerScript.TakeDamage(100);
+        Engine.Frame();
+        Engine.Frame();
+        Assert.Equal("12", Text("FinalScoreText"));
+    }
+
+    [Fact]
     public void FinalScoreIsAddedToHighscoresHighestFirstCutToFiveAndMenuButtonReturns()
     {
         SaveHighscores(50, 40, 30, 20, 10);
