@@ -67,11 +67,14 @@ public class GameTests : IDisposable
         foreach (GameObject wall in GameObject.FindGameObjectsWithTag("Wall")) wall.SetActive(false);
     }
 
-    /// <summary>A live copy of the level's enemy prefab: 0 eye, 1 tank, 2 spitter; started by one frame.</summary>
+    /// <summary>A live copy of the level's enemy prefab: 0 eye, 1 tank, 2 spitter.</summary>
+    private static GameObject Copy(int enemy, float x, float y) => UnityEngine.Object.Instantiate(
+        GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<EnemySpawnerScript>().enemies[enemy], new Vector3(x, y, 0), Quaternion.identity);
+
+    /// <summary>A copy of an enemy, started by one frame.</summary>
     private static GameObject Put(int enemy, float x, float y)
     {
-        GameObject prefab = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<EnemySpawnerScript>().enemies[enemy];
-        GameObject made = UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
+        GameObject made = Copy(enemy, x, y);
         Engine.Frame();
         return made;
     }
@@ -328,8 +331,7 @@ public class GameTests : IDisposable
     public void EnemyDeathScoresCountsDownMayDropAPickupAndRemovesTheEnemy()
     {
         Level(1, spawners: false);
-        GameObject[] eyes = Enumerable.Range(0, 300).Select(i => UnityEngine.Object.Instantiate(
-            GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<EnemySpawnerScript>().enemies[0], new Vector3(3, 3, 0), Quaternion.identity)).ToArray();
+        GameObject[] eyes = Enumerable.Range(0, 300).Select(i => Copy(0, 3, 3)).ToArray();
         Engine.Frame();
         foreach (GameObject eye in eyes) eye.GetComponent<EnemyManager>().Hit();
         Assert.Equal("300", Text("ScorePointsText"));
