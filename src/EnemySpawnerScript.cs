@@ -35,7 +35,7 @@ public class EnemySpawnerScript : MonoBehaviour
                 --spawns;
                 // Int Random.Range excludes the max, so every prefab index can be picked; the
                 // spawn point is within 2 units of the spawner on each axis.
-                Instantiate(enemies[Random.Range(0, arraySize)], new Vector3(Random.Range(transform.position.x - 2, transform.position.x + 2), Random.Range(transform.position.y - 2, transform.position.y + 2), 0), new Quaternion(0, 0, 0, 0));  //enemy is spawned in a random nearby posisiton
+                Instantiate(enemies[Random.Range(0, arraySize)], new Vector3(Random.Range(transform.position.x - 2, transform.position.x + 2), Random.Range(transform.position.y - 2, transform.position.y + 2), 0), Quaternion.identity);  //enemy is spawned in a random nearby posisiton
                 yield return new WaitForSeconds(secondsBetweenSpawn);
             }
             else

@@ -27,8 +27,8 @@ public static class FileHandler
 
     private static string GetPath(string filename)
     {
-        Debug.Log("Path is :" + Application.persistentDataPath + filename);
-        return Application.persistentDataPath + filename;  //get the generic path
+        Debug.Log("Path is :" + Path.Combine(Application.persistentDataPath, filename));
+        return Path.Combine(Application.persistentDataPath, filename);  //get the generic path
     }
 
     private static void WriteFile(string path, string content)  //write content to path

@@ -47,9 +47,10 @@ public class LevelManagerScript : MonoBehaviour
         // int.Parse throws.
         PlayerPrefs.SetInt("CurrentScore", int.Parse(scorePoints.text));  //save current score for the next scene
 
+        float waitEnd = Time.realtimeSinceStartup + waitTime;  //real time, since deltaTime stays the same within a frame
         while (waitTime > 0)  //wait few seconds before loading scene
         {
-            waitTime -= Time.deltaTime;
+            waitTime = waitEnd - Time.realtimeSinceStartup;
         }
         // The next level must have the next build index.
         SceneManager.LoadScene(currentSceneIndex + 1);  //load next scene

@@ -61,9 +61,10 @@ public class PlayerScript : MonoBehaviour
         TextMeshProUGUI scorePoints;
         scorePoints = GameObject.Find("ScorePointsText").GetComponent<TextMeshProUGUI>();
         PlayerPrefs.SetInt("CurrentScore", int.Parse(scorePoints.text));  //the text already holds the score carried from earlier levels
+        float waitEnd = Time.realtimeSinceStartup + waitTime;  //real time, since deltaTime stays the same within a frame
         while (waitTime > 0)
         {
-            waitTime -= Time.deltaTime;  //wait few seconds to let sound effect play through before changing scene
+            waitTime = waitEnd - Time.realtimeSinceStartup;  //wait few seconds to let sound effect play through before changing scene
         }
         // The final score scene must stay at build index 5.
         SceneManager.LoadScene(5);  //loadscene to final score scene with index 5

@@ -28,7 +28,7 @@ public class WeaponManagerScript : MonoBehaviour
         float weaponIndex = Random.Range(0, 100);  //rand drop
         if(weaponIndex < weaponPickupsCount)
         {
-            Instantiate(staticPickups[(int)weaponIndex], pos, new Quaternion(0, 0, 0, 0));  //if drop instantiate chosen weapon pickup object to the position
+            Instantiate(staticPickups[(int)weaponIndex], pos, Quaternion.identity);  //if drop instantiate chosen weapon pickup object to the position
         }
     }
 }

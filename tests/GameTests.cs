@@ -13,7 +13,7 @@ using Xunit;
 /// <summary>Each test plays the scenes as the example builds them: load, set input, run frames, read.</summary>
 public class GameTests : IDisposable
 {
-    private readonly string folder = Directory.CreateTempSubdirectory().FullName + Path.DirectorySeparatorChar;
+    private readonly string folder = Directory.CreateTempSubdirectory().FullName;
 
     public GameTests()
     {
