@@ -25,10 +25,10 @@ public class WeaponManagerScript : MonoBehaviour
     {
         // Int Range gives 0 to 99, so each pickup has a 1% chance; with 3 pickups there is a 3%
         // drop chance in all.
-        float weaponIndex = Random.Range(0, 100);  //rand drop
+        int weaponIndex = Random.Range(0, 100);  //rand drop
         if(weaponIndex < weaponPickupsCount)
         {
-            Instantiate(staticPickups[(int)weaponIndex], pos, Quaternion.identity);  //if drop instantiate chosen weapon pickup object to the position
+            Instantiate(staticPickups[weaponIndex], pos, Quaternion.identity);  //if drop instantiate chosen weapon pickup object to the position
         }
     }
 }
